@@ -23,6 +23,25 @@ public class Level : MonoBehaviour
     public AudioClip[] chaseSounds = new AudioClip[2];
     public AudioClip[] deathSounds = new AudioClip[2];
 
+    // The creature's values, given before Creature.Awake reads them.
+    void Awake()
+    {
+        Creature creature = GetComponent<Creature>();
+        creature.type = type;
+        creature.level = level;
+        creature.walkSpeed = walkSpeed;
+        creature.runSpeed = runSpeed;
+        creature.walkRange = walkRange;
+        creature.attackSpeed = attackSpeed;
+        creature.attackRange = attackRange;
+        creature.attackSounds = attackSounds;
+        creature.chaseSounds = chaseSounds;
+        creature.deathSounds = deathSounds;
+        GetComponent<CreatureHealther>().health = health;
+        GetComponentInChildren<CreatureDamager>().damage = damage;
+        GetComponentInChildren<SphereCollider>().radius = detection;
+    }
+
 
 
 

@@ -37,6 +37,7 @@ public class MainMenu : MonoBehaviour
             PlayerPrefs.SetInt("Shadow", 1);
 
             Invoke("OpenHudTween", 1);
+            language = PlayerPrefs.GetInt("Language");
             SetNotification();
         }
 
