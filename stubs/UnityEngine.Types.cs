@@ -91,7 +91,7 @@ namespace UnityEngine
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Math.Clamp(t, 0, 1);
-            float sign = Dot(a, b) < 0 ? -1 : 1, angle = (float)Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1));
+            float dot = Dot(a, b), sign = dot < 0 ? -1 : 1, angle = (float)Math.Acos(Math.Min(Math.Abs(dot), 1));
             if (angle < 1e-4f)
                 return b;
             float wa = (float)(Math.Sin((1 - t) * angle) / Math.Sin(angle)), wb = sign * (float)(Math.Sin(t * angle) / Math.Sin(angle));

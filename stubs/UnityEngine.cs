@@ -253,7 +253,7 @@ namespace UnityEngine
 
         static List<T> Live<T>() where T : Behaviour
         {
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(b => b.enabled).ToList();
+            return Object.FindObjectsOfType<T>().Where(b => b.enabled).ToList();
         }
 
         // Awake (once) and OnEnable when an object comes on, OnDisable when it goes off, children too.
