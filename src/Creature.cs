@@ -438,7 +438,7 @@ public class Creature : MonoBehaviour
             }
 
 
-        } while (i > 0);
+        } while (i > 0 && i++ < 30);
     }
 
 

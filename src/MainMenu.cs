@@ -41,7 +41,7 @@ public class MainMenu : MonoBehaviour
             SetNotification();
         }
 
-        float res = PlayerPrefs.GetFloat("Resolution");
+        float res = PlayerPrefs.GetInt("Resolution");
         Screen.SetResolution((int)(Screen.width * res), (int)(Screen.height * res), true);
     }
     void Start()

@@ -53,7 +53,9 @@ public class GameTests
     [Fact]
     public void FirstLaunchSavesDefaultsOpensTheHudAndNotifiesInTheSavedLanguage()
     {
+        Screen.width = 960;
         Load(0);
+        Assert.Equal(1920, Screen.width);
         Assert.Equal("1 0", Prefs("Level", "QuestActive"));
         Assert.Equal("是战时...", Assert.Single(NotificationManager.scheduled).Title);
         Assert.Equal("开始", Find<Text>("Play").text);
@@ -118,6 +120,8 @@ public class GameTests
         Transform player = Find<PlayerHealther>().transform;
         player.position = new Vector3(-60, 0, 0);
         Until(() => Vector3.Distance(ayaz.transform.position, player.position) < 15);
+        player.position = new Vector3(-60, 100, 0);
+        Assert.True(System.Threading.Tasks.Task.Run(() => ayaz.gameObject.SendMessage("SetRandomPath")).Wait(1000));
     }
 
     [Fact]
