@@ -66,9 +66,9 @@ public class MainMenu : MonoBehaviour
         {
             Id = NotificationIdHandler.GetNotificationId(),
             Delay = TimeSpan.FromHours(12),
-            Title = NotificationText1(),
-            Message = NotificationText2(),
-            Ticker = NotificationText1(),
+            Title = NotificationTitle(),
+            Message = NotificationMessage(),
+            Ticker = NotificationTitle(),
             Sound = true,
             Vibrate = true,
             Vibration = new int[]
@@ -93,7 +93,7 @@ public class MainMenu : MonoBehaviour
         NotificationManager.SendCustom(notificationParams);
     }
 
-    string NotificationText2()
+    string NotificationMessage()
     {
         switch (language)
         {
@@ -122,7 +122,7 @@ public class MainMenu : MonoBehaviour
         }
         return "Play Now!";
     }
-    string NotificationText1()
+    string NotificationTitle()
     {
         switch (language)
         {
