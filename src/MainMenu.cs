@@ -41,8 +41,8 @@ public class MainMenu : MonoBehaviour
             SetNotification();
         }
 
-        float res = PlayerPrefs.GetInt("Resolution");
-        Screen.SetResolution((int)(Screen.width * res), (int)(Screen.height * res), true);
+        int res = PlayerPrefs.GetInt("Resolution");
+        Screen.SetResolution(Screen.width * res, Screen.height * res, true);
     }
     void Start()
     {
