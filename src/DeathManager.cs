@@ -38,12 +38,11 @@ public class DeathManager : MonoBehaviour
         }
 
 
-        int i2 = PlayerPrefs.GetInt("Language");
-        if (i2 > 0)
+        if (PlayerPrefs.GetInt("Language") > 0)
         {
-            for (int i3 = 0; i3 < creatures.Length; i3++)
+            for (int i = 0; i < creatures.Length; i++)
             {
-                creatures[i3].transform.name = localizer.SetName(creatures[i3].transform.name);
+                creatures[i].transform.name = localizer.SetName(creatures[i].transform.name);
             }
         }
     }
@@ -64,7 +63,7 @@ public class DeathManager : MonoBehaviour
 
 
 
-    public void CreatureDead(Transform t, bool killedPlayer, float h)
+    public void CreatureDead(Transform t, bool killedByPlayer, float h)
     {
         for (int i = 0; i < creatures.Length; i++)
         {
@@ -74,7 +73,7 @@ public class DeathManager : MonoBehaviour
         companions[1].TargetDead(t);
         sliderEnabler.EnemyDead(t);
 
-        if (killedPlayer)
+        if (killedByPlayer)
         {
             quester.KilledEnemy(t.name);
             prefser.AddBonuses(h, t);
