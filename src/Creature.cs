@@ -66,8 +66,7 @@ public class Creature : MonoBehaviour
         capsule = GetComponent<CapsuleCollider>();
         sphere = GetComponentInChildren<SphereCollider>();
         damager = GetComponentInChildren<CreatureDamager>();
-        LayerMask tempMask = 1 << LayerMask.NameToLayer("Ground");
-        ground = tempMask.value;
+        ground = 1 << LayerMask.NameToLayer("Ground");
         firstPos = transform.position;
         attackRange *= Random.Range(0.95f, 1.05f);
 
@@ -421,17 +420,17 @@ public class Creature : MonoBehaviour
     void SetRandomPath()
     {
         int i = 1;
-        Vector3 target = (type == Type.Companion) ? player.position : firstPos;
+        Vector3 center = (type == Type.Companion) ? player.position : firstPos;
 
         do
         {
             Vector2 rand = Random.insideUnitCircle * ((type == Type.Companion) ? walkRange / 2 : walkRange);
-            Vector3 sample = target + new Vector3(rand.x, 0, rand.y);
+            Vector3 sample = center + new Vector3(rand.x, 0, rand.y);
 
             sample -= new Vector3(0, 25, 0);
 
             RaycastHit hit;
-            if (Physics.Linecast(sample, new Vector3(sample.x, target.y + 25, sample.z), out hit, ground))
+            if (Physics.Linecast(sample, new Vector3(sample.x, center.y + 25, sample.z), out hit, ground))
             {
                 i = 0;
                 agent.SetDestination(hit.point);
